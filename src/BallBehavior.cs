@@ -213,7 +213,8 @@ public class BallBehavior : MonoBehaviour
 
     IEnumerator NextRound()
     {
-        if (GamePaused == false )
+        // Not twice at once: after a point the stopped-ball check in Update calls this again.
+        if (GamePaused == false && startingnewround == false)
         {
             NextroundtextObject.SetActive(true);
             // Velocity is cleared before the respawn and before startingnewround is set, so

@@ -121,6 +121,7 @@ public class DificultadYpuntospvictoria : MonoBehaviour
     public void ResetRound()
     {
         BallBehavior.GamePaused = false;
+        winorlose = false;
         ScoreSystem.p1points = 0;
         ScoreSystem.p2points = 0;
         BallBehavior.NextRoundNow = true;
