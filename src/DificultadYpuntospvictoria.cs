@@ -122,6 +122,8 @@ public class DificultadYpuntospvictoria : MonoBehaviour
     {
         BallBehavior.GamePaused = false;
         winorlose = false;
+        ScoreSystem.alreadywonorlost = false;
+        menu.SetActive(false);
         ScoreSystem.p1points = 0;
         ScoreSystem.p2points = 0;
         BallBehavior.NextRoundNow = true;

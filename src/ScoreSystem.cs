@@ -13,7 +13,7 @@ public class ScoreSystem : MonoBehaviour
     public GameObject Loser;
     public Text p1score;
     public Text p2score;
-    bool alreadywonorlost;
+    public static bool alreadywonorlost;
 
 
     // Start is called before the first frame update
@@ -27,7 +27,7 @@ public class ScoreSystem : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The result is decided only once, and the player's win is checked first. A pause through
+        // The result is decided once a game, and the player's win is checked first. A pause through
         // winorlose stops further scoring.
         if (p1points >= PointsToWin && alreadywonorlost == false)
         {

@@ -201,10 +201,12 @@ public class GameTests
         ScoreSystem.p1points = 3;
         Type("wait 0.02");
         Assert.Contains("score 0-0", Type("ResetRound"));
-        Assert.False(BallBehavior.GamePaused);
+        Assert.False(BallBehavior.GamePaused || Scene.EndMenu.activeSelf);
         Assert.Contains("countdown 2 ball (0.00, 0.00) speed 0.00", Type("wait 1"));
         Type("wait 2.1");
         Assert.Equal(10, Ball.velocity.magnitude, 3);
+        ScoreSystem.p2points = 3;
+        Assert.Contains("plays Lose", Type("wait 0.02"));
     }
 
     [Fact]
