@@ -22,7 +22,6 @@ public class BarBehavior : MonoBehaviour
 
             P1TouchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition); //da las cordenadas del mouse en el plano z donde tire el
                                                                               //rayo (creo que en este caso es el 0)
-            var touches = Input.touchCount;
 
             // The same script sits on both paddles. The first follows the mouse; the second eases
             // toward the ball.

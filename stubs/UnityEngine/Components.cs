@@ -46,7 +46,6 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        public static int touchCount => 0;
     }
 
     /// <summary>Prints a line for what would play or stop.</summary>
