@@ -18,7 +18,6 @@ public class BallBehavior : MonoBehaviour
     int normalspeed = 10;
 
     public Transform RespawnPoint;
-    Vector2 zerovector2;
 
     public ParticleSystem spark;
     public GameObject sparkobject;
@@ -32,7 +31,6 @@ public class BallBehavior : MonoBehaviour
     public GameObject NextroundtextObject;
 
     float nextroundTimer;
-    float nextroundTIME;
     public int ballforce;
     int positiverandom;
     int secondsToNextRound;
@@ -64,8 +62,7 @@ public class BallBehavior : MonoBehaviour
              // to "3".
              if (nextroundTimer > GameTime)
              {
-                 nextroundTIME = Mathf.Round(nextroundTimer - GameTime);
-                 NextRoundText.text = nextroundTIME.ToString();
+                 NextRoundText.text = Mathf.Round(nextroundTimer - GameTime).ToString();
              }
 
            // A ball that has come to rest after being launched starts a new round. The flag stops
@@ -105,7 +102,6 @@ public class BallBehavior : MonoBehaviour
       StartCoroutine(NextRound());
       HasGameStarted = false;
       NextroundtextObject.SetActive(false);
-      zerovector2 = new Vector2(0 , 0);
     }
 
 
