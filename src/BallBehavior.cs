@@ -71,7 +71,7 @@ public class BallBehavior : MonoBehaviour
             {
                 StartCoroutine(NextRound());
                 abletocorroutine = false;
-                nextroundTimer = GameTime + 3;
+                nextroundTimer = GameTime + secondsToNextRound;
             }
             
 
@@ -197,7 +197,7 @@ public class BallBehavior : MonoBehaviour
             // spark.
             if (collision.gameObject.CompareTag("PointWall"))
             {
-                nextroundTimer = GameTime + 3;
+                nextroundTimer = GameTime + secondsToNextRound;
                 StartCoroutine(NextRound());
             }
 
